@@ -212,6 +212,7 @@ namespace CameraRemotePC
             {
                 Console.WriteLine(e.ToString());
                 ConnectionFailed();
+                connectDone.Set();
             }
         }
 
@@ -232,7 +233,7 @@ namespace CameraRemotePC
                     if (mStream.CanRead)
                     {
                         len = mStream.Read(dataArray, 0, dataArray.Length);
-                        if (len == 0) break;
+                        if (len == 0) throw new IOException("Connection closed by the remote.");
 
                         msg = System.Text.Encoding.UTF8.GetString(dataArray, 0, len);
                         if (msg.EndsWith("\n\r")) msg = msg.Replace("\n\r", "");
