@@ -143,11 +143,7 @@ namespace CameraRemotePC
                     break;
                 case 95:
                     lstFiles.Items.Clear();
-                    if (e.Result == (int)FileResult.FR_SUCCESS)
-                    {
-                        lstFiles.Items.AddRange(Encoding.UTF8.GetString(gFolderFileListData).Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries));
-                        lblStatus.Text = lstFiles.Items.Count + " files on the phone.";
-                    }
+                    if (e.Result == (int)FileResult.FR_SUCCESS) lstFiles.Items.AddRange(Encoding.UTF8.GetString(gFolderFileListData).Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries));
                     else lblStatus.Text = e.Result == (int)FileResult.FR_NO_FILE ? "No files on the phone." : "The phone could not list its files.";
                     break;
                 case 28:
