@@ -176,6 +176,7 @@ namespace CameraRemotePC
 
                 ServerIp = new IPEndPoint(IPAddress.Parse(Ip), Port);
                 mSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+                connectDone.Reset();
                 mSocket.BeginConnect(ServerIp, new AsyncCallback(ConnectCallback), mSocket); // Connecting to the remote endpoint.
                 connectDone.WaitOne(); // Wait until connect done.
             }
