@@ -242,7 +242,7 @@ namespace CameraRemotePC
 
                         if (msg.StartsWith("DATASTART"))
                         {
-                            FormMain.gPreviewDataReceived = GetPreviewData(msg);
+                            FormMain.gPreviewDataReceived = GetPreviewData(msg, dataArray, len);
 
                             if (FormMain.gPreviewDataReceived != null) DataReceivedEvent.Invoke(mWifiService, new DataReceivedEventArgs(9, msg, FormMain.gPreviewDataReceived, 0));
                         }
@@ -283,7 +283,7 @@ namespace CameraRemotePC
                         }
                         else if (msg.StartsWith("FILEPREVIEWCONTENT"))
                         {
-                            FormMain.gPreviewDataReceived = GetPreviewData(msg);
+                            FormMain.gPreviewDataReceived = GetPreviewData(msg, dataArray, len);
 
                             if (FormMain.gPreviewDataReceived != null) DataReceivedEvent.Invoke(mWifiService, new DataReceivedEventArgs(27, msg, FormMain.gPreviewDataReceived, 0));
                         }
@@ -443,6 +443,7 @@ namespace CameraRemotePC
                 byte[] tempByte = Encoding.UTF8.GetBytes(data);
 
                 // Begin sending the data to the remote device.
+                sendDone.Reset();
                 mSocket.BeginSend(tempByte, 0, tempByte.Length, 0, new AsyncCallback(SendCallback), mSocket);
                 sendDone.WaitOne();
             }
@@ -473,7 +474,7 @@ namespace CameraRemotePC
             }
         }
 
-        private Byte[] GetPreviewData(String msg)
+        private Byte[] GetPreviewData(String msg, Byte[] received, int receivedLength)
         {
             Byte[] previewData = null;
             try
@@ -497,7 +498,8 @@ namespace CameraRemotePC
                 Byte[] data = null;
                 if (msgs.Length > 4 && msgs[4].Length > 0)
                 {
-                    data = Encoding.UTF8.GetBytes(msgs[4]);
+                    int headerLength = String.Join(":::", msgs, 0, 4).Length + 3; // ASCII: a byte a character
+                    data = received.Skip(headerLength).Take(receivedLength - headerLength).ToArray();
                 }
 
                 previewData = ReadPayload(dataLength, data, null);
@@ -567,7 +569,7 @@ namespace CameraRemotePC
                     {
                         FormMain.FileReceivedLength = dataLength + 1;
                         FormMain.gFileCotentsDataReceived = fileData;
-                        fileStatus = (int)FileResult.FR_SUCCESS;
+                        if (fileStatus == (int)FileResult.FR_READY) fileStatus = (int)FileResult.FR_SUCCESS;
                     }
                 }
             }
@@ -595,7 +597,7 @@ namespace CameraRemotePC
                 while (alreadyRead < length)
                 {
                     int bytesRead = mStream.Read(chunk, 0, Math.Min(chunk.Length, length - alreadyRead));
-                    if (bytesRead == 0) break;
+                    if (bytesRead == 0) throw new IOException("Connection closed by the remote.");
                     payload.Write(chunk, 0, bytesRead);
                     alreadyRead += bytesRead;
                     if (progress != null) progress(alreadyRead);
@@ -658,7 +660,7 @@ namespace CameraRemotePC
                     {
                         FormMain.FileListReceivedLength = dataLength + 1;
                         FormMain.gFolderFileListData = fileListData;
-                        fileStatus = (int)FileResult.FR_SUCCESS;
+                        if (fileStatus == (int)FileResult.FR_READY) fileStatus = (int)FileResult.FR_SUCCESS;
                     }
                 }
             }

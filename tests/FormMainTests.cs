@@ -102,6 +102,11 @@ namespace CameraRemotePC
                 Assert.Equal("PREVIEW", s.Next(true));
                 s.Until(() => s.Find<PictureBox>("pbPreview").Image != null);
                 Assert.Equal(32, s.Ui(() => s.Find<PictureBox>("pbPreview").Image.Width));
+
+                // A frame that arrives in the same read as its header keeps its bytes.
+                s.ReplyAtOnce("DATASTART:::" + Jpeg(48, 36).Length + ":::48:::36:::", Jpeg(48, 36));
+                Assert.Equal("PREVIEW", s.Next(true));
+                s.Until(() => s.Find<PictureBox>("pbPreview").Image.Width == 48);
             }
         }
 
@@ -176,6 +181,11 @@ namespace CameraRemotePC
                 s.Form.mAskSavePath = name => "unused";
                 foreach (string button in new[] { "btnPreviewFile", "btnDownload", "btnRename", "btnDelete" }) s.Click(button);
 
+                s.Click("btnRefreshFiles");
+                Assert.Equal("FOLDERFILES", s.Next());
+                s.Reply("FOLDERFILES:::abc:::2");
+                s.WaitStatus("The phone could not list its files.");
+
                 LoadFiles(s, "a.jpg", "b.mp4");
                 Assert.Equal("b.mp4", s.Ui(() => s.Find<ListBox>("lstFiles").Items[1]));
             }
@@ -214,6 +224,19 @@ namespace CameraRemotePC
                 Assert.Equal("FILECONTENT:::a.jpg", s.Next());
                 s.Reply("FILECONTENT:::3000:::SUCCESS:::a.jpg", content);
                 s.WaitStatus("Saved a.jpg to " + path);
+                Assert.Equal(content, File.ReadAllBytes(path));
+
+                s.Click("btnDownload");
+                Assert.Equal("FILECONTENT:::a.jpg", s.Next());
+                s.Reply("FILECONTENT:::abc:::SUCCESS:::a.jpg");
+                s.WaitStatus("The phone reported an error.");
+
+                // The phone goes away a third of the way through: nothing is saved.
+                s.Click("btnDownload");
+                Assert.Equal("FILECONTENT:::a.jpg", s.Next());
+                s.Reply("FILECONTENT:::3000:::SUCCESS:::a.jpg", new byte[1000]);
+                s.CloseByPhone();
+                s.WaitStatus("Connection lost.");
                 Assert.Equal(content, File.ReadAllBytes(path));
             }
             File.Delete(path);

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -102,6 +103,13 @@ namespace CameraRemotePC
             if (payload == null) return;
             mClient.GetStream().Write(payload, 0, payload.Length);
             Thread.Sleep(100);
+        }
+
+        /// <summary>A header and its payload in one write, so that they arrive in one read.</summary>
+        public void ReplyAtOnce(string header, byte[] payload)
+        {
+            byte[] bytes = Encoding.UTF8.GetBytes(header).Concat(payload).ToArray();
+            mClient.GetStream().Write(bytes, 0, bytes.Length);
         }
 
         public void CloseByPhone()
