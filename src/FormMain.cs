@@ -20,7 +20,7 @@ namespace CameraRemotePC
         public static int gWifiInfoPort;
         public static int FileLength;
         public static int FileReceivedLength;
-        public static byte[] gFileCotentsDataReceived;
+        public static byte[] gFileContentsDataReceived;
         public static int FileListDataLength;
         public static int FileListReceivedLength;
         public static int gFolderFilesCount;
@@ -166,7 +166,7 @@ namespace CameraRemotePC
         {
             try
             {
-                if (result == (int)FileResult.FR_SUCCESS) File.WriteAllBytes(mDownloadPath, gFileCotentsDataReceived);
+                if (result == (int)FileResult.FR_SUCCESS) File.WriteAllBytes(mDownloadPath, gFileContentsDataReceived);
                 ShowFileResult(result, "Saved " + name + " to " + mDownloadPath);
             }
             catch (Exception ex)

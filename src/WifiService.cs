@@ -325,9 +325,9 @@ namespace CameraRemotePC
                             try
                             {
                                 Convert.ToInt32(msgs[1]);
-                                int photoResult = Convert.ToInt32(msgs[2]);
+                                int videoResult = Convert.ToInt32(msgs[2]);
 
-                                DataReceivedEvent.Invoke(mWifiService, new DataReceivedEventArgs(36, msg, null, photoResult));
+                                DataReceivedEvent.Invoke(mWifiService, new DataReceivedEventArgs(36, msg, null, videoResult));
                             }
                             catch (Exception)
                             {
@@ -568,7 +568,7 @@ namespace CameraRemotePC
                     finally
                     {
                         FormMain.FileReceivedLength = dataLength + 1;
-                        FormMain.gFileCotentsDataReceived = fileData;
+                        FormMain.gFileContentsDataReceived = fileData;
                         if (fileStatus == (int)FileResult.FR_READY) fileStatus = (int)FileResult.FR_SUCCESS;
                     }
                 }
