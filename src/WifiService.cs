@@ -274,10 +274,10 @@ namespace CameraRemotePC
 
                             String msgResult = msgs[1];
 
-                            int filesStatus = 3;
-                            if (msgResult.Contains("NOFILE")) filesStatus = 2;
-                            else if (msgResult.Contains("SUCCESS")) filesStatus = 1;
-                            else if (msgResult.Contains("ERROR")) filesStatus = 3;
+                            int filesStatus = (int)FileResult.FR_FILE_ERROR;
+                            if (msgResult.Contains("NOFILE")) filesStatus = (int)FileResult.FR_NO_FILE;
+                            else if (msgResult.Contains("SUCCESS")) filesStatus = (int)FileResult.FR_SUCCESS;
+                            else if (msgResult.Contains("ERROR")) filesStatus = (int)FileResult.FR_FILE_ERROR;
 
                             DataReceivedEvent.Invoke(mWifiService, new DataReceivedEventArgs(99, msg, null, filesStatus));
                         }
@@ -514,7 +514,7 @@ namespace CameraRemotePC
 
         private int PrepareFileData(String msg)
         {
-            int fileStatus = 0;//0: ready, 1: success, 2: no file, 3: error
+            int fileStatus = (int)FileResult.FR_READY;
 
             Byte[] fileData = null;
 
@@ -555,9 +555,7 @@ namespace CameraRemotePC
                             fileData = ReadPayload(dataLength, null, alreadyRead =>
                             {
                                 FormMain.FileReceivedLength = alreadyRead;
-                                String DL_result = alreadyRead.ToString() + " / "+dataLength.ToString();
-
-                                DataReceivedEvent.Invoke(mWifiService, new DataReceivedEventArgs(210, DL_result, null, 0));
+                                DataReceivedEvent.Invoke(mWifiService, new DataReceivedEventArgs(210, alreadyRead + " / " + dataLength, null, 0));
                             });
                         }
                     }
@@ -609,7 +607,7 @@ namespace CameraRemotePC
 
         private int PrepareFileListData(String msg)
         {
-            int fileStatus = 0;//0: ready, 1: success, 2: no file, 3: error
+            int fileStatus = (int)FileResult.FR_READY;
 
             Byte[] fileListData = null;
 
