@@ -26,7 +26,7 @@ namespace CameraRemotePC
         public static int gFolderFilesCount;
         public static byte[] gFolderFileListData;
 
-        private static readonly string[] mSpliter = { ":::" };
+        private static readonly string[] mSplitter = { ":::" };
 
         private WifiService mWifiService;
         private bool mConnected;
@@ -103,7 +103,7 @@ namespace CameraRemotePC
 
         private void OnDataReceived(DataReceivedEventArgs e)
         {
-            string[] parts = e.Message.Split(mSpliter, StringSplitOptions.None);
+            string[] parts = e.Message.Split(mSplitter, StringSplitOptions.None);
             switch (e.Code)
             {
                 case 9:

@@ -16,7 +16,7 @@ namespace CameraRemotePC
 
         private static WifiService mWifiService = null;
 
-        private static IPEndPoint ServerIp = null;
+        private static IPEndPoint ServerEndPoint = null;
         private static Socket mSocket = null;
         private static NetworkStream mStream = null;
         private static ConnectionStatus Status = ConnectionStatus.None;
@@ -29,7 +29,7 @@ namespace CameraRemotePC
         private static int dataLength = 0;
 
         private string msg;
-        private static string[] spliter = { ":::" };
+        private static string[] splitter = { ":::" };
         private static string[] msgs;
 
         public int Port;
@@ -57,7 +57,7 @@ namespace CameraRemotePC
             mStream = null;
             mSocket = null;
 
-            ServerIp = null;
+            ServerEndPoint = null;
 
             WifiService.SetStatus(ConnectionStatus.None);
         }
@@ -72,7 +72,7 @@ namespace CameraRemotePC
             this.Ip = ip;
             this.Port = port;
 
-            ServerIp = new IPEndPoint(IPAddress.Parse(Ip), Port);
+            ServerEndPoint = new IPEndPoint(IPAddress.Parse(Ip), Port);
             WifiService.SetStatus(ConnectionStatus.None);
         }
 
@@ -87,7 +87,7 @@ namespace CameraRemotePC
             this.Ip = ip;
             this.Port = port;
 
-            ServerIp = new IPEndPoint(IPAddress.Parse(Ip), Port);
+            ServerEndPoint = new IPEndPoint(IPAddress.Parse(Ip), Port);
             WifiService.SetStatus(ConnectionStatus.None);
         }
 
@@ -174,10 +174,10 @@ namespace CameraRemotePC
             {
                 WifiService.SetStatus(ConnectionStatus.Connecting);
 
-                ServerIp = new IPEndPoint(IPAddress.Parse(Ip), Port);
+                ServerEndPoint = new IPEndPoint(IPAddress.Parse(Ip), Port);
                 mSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
                 connectDone.Reset();
-                mSocket.BeginConnect(ServerIp, new AsyncCallback(ConnectCallback), mSocket); // Connecting to the remote endpoint.
+                mSocket.BeginConnect(ServerEndPoint, new AsyncCallback(ConnectCallback), mSocket); // Connecting to the remote endpoint.
                 connectDone.WaitOne(); // Wait until connect done.
             }
             catch (Exception e)

@@ -16,7 +16,7 @@ namespace CameraRemotePC
 {
     class PhoneStub
     {
-        private static readonly string[] mSpliter = { ":::" };
+        private static readonly string[] mSplitter = { ":::" };
 
         private readonly Dictionary<string, string[]> mOptions = new Dictionary<string, string[]>
         {
@@ -65,7 +65,7 @@ namespace CameraRemotePC
                         string line;
                         while ((line = reader.ReadLine()) != null)
                         {
-                            if (line.Length > 0) Answer(line.Split(mSpliter, StringSplitOptions.None));
+                            if (line.Length > 0) Answer(line.Split(mSplitter, StringSplitOptions.None));
                         }
                     }
                     catch (Exception e)
